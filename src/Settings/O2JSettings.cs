@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.Configuration;
 
 namespace outlook2jira.Settings
@@ -9,9 +10,11 @@ namespace outlook2jira.Settings
     {
         public static O2JSettings Settings { get; } = new O2JSettings();
 
-        private static string Get(string key)
+        private readonly NameValueCollection _appSettings = new NameValueCollection(ConfigurationManager.AppSettings);
+
+        private string Get(string key)
         {
-            return ConfigurationManager.AppSettings[key];
+            return _appSettings[key];
         }
 
         public bool isLogging() { return bool.Parse(Get("logging")); }
