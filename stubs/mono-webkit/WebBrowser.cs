@@ -242,6 +242,8 @@ namespace Mono.WebKit
 
         public IElement GetElementById(string id) => Wrap(_node.OwnerDocument.GetElementbyId(id));
         public IElementCollection GetElementsByTagName(string name) => new Elements(_node.Descendants(name.ToLower()).Select(Wrap));
+        public IElementCollection All => new Elements(_node.Descendants().Where(n => n.NodeType == HtmlNodeType.Element).Select(Wrap));
+        public IElement DocumentElement => Wrap(_node.OwnerDocument.DocumentNode);
         public IDocument Owner => new Node(_browser, _node.OwnerDocument.DocumentNode, _node);
         public string Url => _browser.Url;
         public string GetAttribute(string name) => name == "value" ? WebBrowser.Value(_node) : WebBrowser.Attribute(_node, Name(name));
@@ -332,8 +334,6 @@ namespace Mono.WebKit
         public IElementCollection Links => throw NotSupported;
         public IStylesheetList Stylesheets => throw NotSupported;
         public string Title { get => throw NotSupported; set => throw NotSupported; }
-        public IElementCollection All => throw NotSupported;
-        public IElement DocumentElement => throw NotSupported;
         public IWindow Window => throw NotSupported;
         public string VisitedLinkColor { get => throw NotSupported; set => throw NotSupported; }
 
