@@ -409,7 +409,7 @@ namespace outlook2jira
             webBrowser1.Visible = false;
             //Form input error since create dialog is show
             // or sub fields get asked for when entering the dialog
-            if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/secure/CreateIssue"))
+            if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/secure/CreateIssue", StringComparison.OrdinalIgnoreCase))
             {
                 if (_logging)
                 {
@@ -420,7 +420,7 @@ namespace outlook2jira
                 webBrowser1.DocumentCompleted += CheckPageAfterFormSubmit;
             }
             //Issue Created, closing window
-            else if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/browse/"))
+            else if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/browse/", StringComparison.OrdinalIgnoreCase))
             {
                 if (_logging)
                 {
@@ -430,7 +430,7 @@ namespace outlook2jira
                 CleanupAndClose();
             }
             //Issue Created, closing window
-            else if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/i#browse/"))
+            else if (webBrowser1.Url.ToString().StartsWith(_jiraUrl + "/i#browse/", StringComparison.OrdinalIgnoreCase))
             {
                 if (_logging)
                 {

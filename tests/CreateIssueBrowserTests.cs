@@ -26,7 +26,7 @@ namespace CreateIssue.Tests
         private static JiraServer StartJira()
         {
             O2JSettings settings = O2JSettings.Settings;
-            JiraServer jira = new JiraServer(new Uri(settings.getJiraUrl(0)).Port, settings.getJiraUsername(0), settings.getJiraPassword(0));
+            JiraServer jira = new JiraServer(settings.getJiraUrl(0), settings.getJiraUsername(0), settings.getJiraPassword(0));
             jira.Start();
             File.WriteAllText(Attachment, "mail attachment");
             return jira;
