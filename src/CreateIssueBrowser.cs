@@ -246,6 +246,7 @@ namespace outlook2jira
             catch
             {
                 ReloadCreateIssueDialogOnce("SetSummaryAndCustomfields");
+                return;
             }
 
             foreach (RemoteClient.CustomField entry in _fields.CustomField)
