@@ -343,12 +343,12 @@ namespace outlook2jira
             if (!_debug)
             {
                 // hide header, footer, buttons for creating issue, navigation fields
-                List<string> eleementIdsToRemove = new List<string>();
-                eleementIdsToRemove.Add("header");
-                eleementIdsToRemove.Add("footer");
-                eleementIdsToRemove.Add("issue-create-cancel");
-                eleementIdsToRemove.Add("navigation-app");
-                foreach (string remove in eleementIdsToRemove)
+                List<string> elementIdsToRemove = new List<string>();
+                elementIdsToRemove.Add("header");
+                elementIdsToRemove.Add("footer");
+                elementIdsToRemove.Add("issue-create-cancel");
+                elementIdsToRemove.Add("navigation-app");
+                foreach (string remove in elementIdsToRemove)
                 {
                     HtmlElement elem = webBrowser1.Document.GetElementById(remove);
                     if (elem != null)
